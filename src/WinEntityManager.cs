@@ -170,7 +170,7 @@ namespace HyperVDataCollector
             ManagementScope(@"root\virtualization", null);
             
             // Obtain the Service Object and input parameters
-            ManagementObject virtualSystemService = Utility.GetServiceObject(scope, "Msvm_VirtualSystemManagementService");
+            ManagementObject virtualSystemService = this.getServiceObject(scope, "Msvm_VirtualSystemManagementService");
             // This scope is the local root\virtualization namespace with no credentials, so
             // renaming always targets the local host.
             ManagementBaseObject inParams = virtualSystemService.GetMethodParameters("ModifyVirtualSystem");
