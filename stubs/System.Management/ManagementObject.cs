@@ -62,9 +62,9 @@ namespace System.Management
                 .ToString(SaveOptions.DisableFormatting);
         }
 
-        internal static ManagementObject FromXml(XElement instance, List<ManagementObject> store, string namespacePath)
+        internal static ManagementObject FromXml(XElement instance, List<ManagementObject> store, string hostNamespace)
         {
-            ManagementObject managementObject = new ManagementObject { ClassName = (string)instance.Attribute("CLASSNAME"), Store = store, NamespacePath = namespacePath };
+            ManagementObject managementObject = new ManagementObject { ClassName = (string)instance.Attribute("CLASSNAME"), Store = store, HostNamespace = hostNamespace };
             foreach (XElement property in instance.Elements("PROPERTY"))
             {
                 string type = (string)property.Attribute("TYPE");
@@ -82,7 +82,7 @@ namespace System.Management
     {
         // Where a stored object and its copies live: the namespace's instances, and \\HOST\namespace.
         internal List<ManagementObject> Store;
-        internal string NamespacePath;
+        internal string HostNamespace;
         internal readonly ManagementScope scope;
         internal readonly ManagementPath path;
 
@@ -100,7 +100,7 @@ namespace System.Management
             this.path = path;
         }
 
-        public ManagementPath Path => Store == null ? path : new ManagementPath(NamespacePath + ":" + RelativePath);
+        public ManagementPath Path => Store == null ? path : new ManagementPath(HostNamespace + ":" + RelativePath);
 
         /// <summary>Reads the instance at the bound path again, through the scope if one was given.</summary>
         public void Get()
@@ -112,7 +112,7 @@ namespace System.Management
             ClassName = stored.ClassName;
             Properties = stored.Properties;
             Store = stored.Store;
-            NamespacePath = stored.NamespacePath;
+            HostNamespace = stored.HostNamespace;
         }
 
         internal static IEnumerable<ManagementObject> OfClass(List<ManagementObject> store, string className)
@@ -123,7 +123,7 @@ namespace System.Management
                     ClassName = instance.ClassName,
                     Properties = instance.Properties.Select(p => new Property { Name = p.Name, Type = p.Type, Value = p.Value }).ToList(),
                     Store = instance.Store,
-                    NamespacePath = instance.NamespacePath
+                    HostNamespace = instance.HostNamespace
                 });
         }
 
@@ -173,7 +173,7 @@ namespace System.Management
                     storedSetting[property.Name] = property.Value;
                 computerSystem["ElementName"] = setting["ElementName"];
 
-                ManagementObject job = new ManagementObject { ClassName = "Msvm_ConcreteJob", Store = Store, NamespacePath = NamespacePath };
+                ManagementObject job = new ManagementObject { ClassName = "Msvm_ConcreteJob", Store = Store, HostNamespace = HostNamespace };
                 job["InstanceID"] = Guid.NewGuid().ToString();
                 job["JobState"] = (UInt16)7; // completed
                 Store.Add(job);

@@ -25,8 +25,8 @@ namespace System.Management
             foreach (XElement wmiNamespace in host.Elements("NAMESPACE"))
             {
                 List<ManagementObject> store = new List<ManagementObject>();
-                string namespacePath = @"\\" + name + @"\" + (string)wmiNamespace.Attribute("NAME");
-                store.AddRange(wmiNamespace.Elements("INSTANCE").Select(instance => ManagementObject.FromXml(instance, store, namespacePath)));
+                string hostNamespace = @"\\" + name + @"\" + (string)wmiNamespace.Attribute("NAME");
+                store.AddRange(wmiNamespace.Elements("INSTANCE").Select(instance => ManagementObject.FromXml(instance, store, hostNamespace)));
                 namespaces[(string)wmiNamespace.Attribute("NAME")] = store;
             }
         }
