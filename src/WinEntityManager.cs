@@ -84,7 +84,7 @@ namespace HyperVDataCollector
         /// <summary>
         /// The Msvm_VirtualSystemGlobalsettingData class contains configuration information for a virtual machine.
         /// </summary>
-        public string getVirtualSystemGlobalSettingDataInstance(ManagementScope scope)
+        public string getVirtualSystemGlobalSettingDataInstance(ManagementScope scope, string vmName)
         {
             // Produces a CIM DTD 2.0 text form of a new settings instance, because the define
             // method expects embedded settings as text rather than as an object.
@@ -92,7 +92,7 @@ namespace HyperVDataCollector
             ManagementClass oClass_VSGSD = new ManagementClass(scope, ordinfo_path, null);
 
             ManagementObject oObject_VSGSD_Inst = oClass_VSGSD.CreateInstance();
-            oObject_VSGSD_Inst["ElementName"] = "My First VM";
+            oObject_VSGSD_Inst["ElementName"] = vmName;
             string strVSGSD_Text = oObject_VSGSD_Inst.GetText(TextFormat.CimDtd20);
 
             oObject_VSGSD_Inst.Dispose();
@@ -120,7 +120,7 @@ namespace HyperVDataCollector
             inParams["Sourcesetting"] = null;
 
             // passed as a TextFormat.CimDtd20-only
-            inParams["SystemsettingData"] = getVirtualSystemGlobalSettingDataInstance(scope);
+            inParams["SystemsettingData"] = getVirtualSystemGlobalSettingDataInstance(scope, vmName);
 
             // Invoke the method and obtain the return values
             ManagementBaseObject outParams = virtualSystemService.InvokeMethod("DefineVirtualSystem", inParams, null);

@@ -94,10 +94,10 @@ namespace HyperVDataCollector.Tests
         [Fact]
         public void BuildsTheSettingsOfANewVirtualMachine()
         {
-            XElement instance = XElement.Parse(new WinEntityManager().getVirtualSystemGlobalSettingDataInstance(new ManagementScope(@"\\.\root\virtualization")));
+            XElement instance = XElement.Parse(new WinEntityManager().getVirtualSystemGlobalSettingDataInstance(new ManagementScope(@"\\.\root\virtualization"), "Print Server"));
 
             Assert.Equal("msvm_virtualsystemglobalsettingdata", ((string)instance.Attribute("CLASSNAME")).ToLower());
-            Assert.Equal("My First VM", instance.Elements("PROPERTY").Single(p => (string)p.Attribute("NAME") == "ElementName").Element("VALUE").Value);
+            Assert.Equal("Print Server", instance.Elements("PROPERTY").Single(p => (string)p.Attribute("NAME") == "ElementName").Element("VALUE").Value);
         }
     }
 }
