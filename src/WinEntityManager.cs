@@ -131,9 +131,7 @@ namespace HyperVDataCollector
                 // make sure the job succeeded
                 if (Utility.JobCompleted(outParams, scope))
                 {
-                    // The path is built without the scope, so reading ElementName from it goes
-                    // through the default connection rather than the scope passed in.
-                    definedVirtualSystem = new ManagementObject(outParams["DefinedSystem"].ToString());
+                    definedVirtualSystem = new ManagementObject(scope, new ManagementPath(outParams["DefinedSystem"].ToString()), null);
                     System.Windows.Forms.MessageBox.Show(definedVirtualSystem["ElementName"] + "was created successfully.");
                 }
                 else
@@ -143,7 +141,7 @@ namespace HyperVDataCollector
             }
             else if ((UInt32)outParams["ReturnValue"] == 0)
             {
-                definedVirtualSystem = new ManagementObject(outParams["DefinedSystem"].ToString());
+                definedVirtualSystem = new ManagementObject(scope, new ManagementPath(outParams["DefinedSystem"].ToString()), null);
                 System.Windows.Forms.MessageBox.Show(definedVirtualSystem["ElementName"] + "was created successfully.");
             }
             else

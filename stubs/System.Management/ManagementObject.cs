@@ -88,12 +88,6 @@ namespace System.Management
 
         internal ManagementObject() { }
 
-        /// <summary>Reads the instance at the path at once, through the path's own host and namespace.</summary>
-        public ManagementObject(string path) : this(null, new ManagementPath(path), null)
-        {
-            Get();
-        }
-
         public ManagementObject(ManagementScope scope, ManagementPath path, ObjectGetOptions options)
         {
             this.scope = scope;
@@ -102,10 +96,10 @@ namespace System.Management
 
         public ManagementPath Path => Store == null ? path : new ManagementPath(HostNamespace + ":" + RelativePath);
 
-        /// <summary>Reads the instance at the bound path again, through the scope if one was given.</summary>
+        /// <summary>Reads the instance at the bound path again, through the scope.</summary>
         public void Get()
         {
-            ManagementObject stored = (scope ?? new ManagementScope(path.Path.Split(':')[0])).Instances(path.ClassName)
+            ManagementObject stored = scope.Instances(path.ClassName)
                 .FirstOrDefault(instance => SamePath(instance.RelativePath, path.RelativePath));
             if (stored == null)
                 throw new ManagementException("Not found");
