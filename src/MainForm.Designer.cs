@@ -160,7 +160,7 @@ namespace HyperVDataCollector
             this.txtDomain.Name = "txtDomain";
             this.txtDomain.Size = new System.Drawing.Size(100, 20);
             this.txtDomain.TabIndex = 4;
-            this.txtDomain.UseSystemPasswordChar = true;
+            this.txtDomain.UseSystemPasswordChar = false;
             // 
             // lblDomain
             // 
