@@ -17,7 +17,9 @@ namespace HyperVDataCollector
                 connectionOptions.Authority = "ntlmdomain:" + domain;
 
             ManagementScope mgmtScope;
-            if (hostName != "" && hostName.ToUpper() != System.Environment.MachineName.ToUpper() && hostName != "127.0.0.1")
+            System.Net.NetworkInformation.IPGlobalProperties thisHost = System.Net.NetworkInformation.IPGlobalProperties.GetIPGlobalProperties();
+            if (hostName != "" && hostName.ToUpper() != System.Environment.MachineName.ToUpper() && hostName.ToUpper() != (thisHost.HostName + "." + thisHost.DomainName).ToUpper()
+                && hostName.ToLower() != "localhost" && hostName != "127.0.0.1")
             {
                 //only for remote WMI
                 mgmtScope = new ManagementScope(@"\\" + hostName + wmiNamespace, connectionOptions);

@@ -31,7 +31,9 @@ namespace HyperVDataCollector
             }
             ManagementScope connectScope;
 
-            if (hostName != "" && hostName.ToUpper() != System.Environment.MachineName.ToUpper() && hostName != "127.0.0.1")
+            System.Net.NetworkInformation.IPGlobalProperties thisHost = System.Net.NetworkInformation.IPGlobalProperties.GetIPGlobalProperties();
+            if (hostName != "" && hostName.ToUpper() != System.Environment.MachineName.ToUpper() && hostName.ToUpper() != (thisHost.HostName + "." + thisHost.DomainName).ToUpper()
+                && hostName.ToLower() != "localhost" && hostName != "127.0.0.1")
             {
                 connectScope = new ManagementScope(@"\\" + hostName + wmiNamespace, options);
             }
