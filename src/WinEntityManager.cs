@@ -9,8 +9,8 @@ namespace HyperVDataCollector
 {
     /// <summary>
     /// Builds WMI scopes and calls virtualization management service methods. Every method call
-    /// treats 4096 as a job started asynchronously, 0 as done at once, and anything else as a
-    /// failure code.
+    /// treats ReturnCode.Started as a job started asynchronously, ReturnCode.Completed as done at
+    /// once, and anything else as a failure code.
     /// </summary>
     class WinEntityManager
     {
@@ -126,9 +126,9 @@ namespace HyperVDataCollector
 
             // Invoke the method and obtain the return values
             ManagementBaseObject outParams = virtualSystemService.InvokeMethod("DefineVirtualSystem", inParams, null);
-            // For 4096 the defined system is read only after the job succeeds; a failed job leaves
-            // the result null.
-            if ((UInt32)outParams["ReturnValue"] == 4096)
+            // For ReturnCode.Started the defined system is read only after the job succeeds; a failed
+            // job leaves the result null.
+            if ((UInt32)outParams["ReturnValue"] == ReturnCode.Started)
             {
                 // make sure the job succeeded
                 if (Utility.JobCompleted(outParams, scope))
@@ -141,7 +141,7 @@ namespace HyperVDataCollector
                     System.Windows.Forms.MessageBox.Show("Failed to define virtual system");
                 }
             }
-            else if ((UInt32)outParams["ReturnValue"] == 0)
+            else if ((UInt32)outParams["ReturnValue"] == ReturnCode.Completed)
             {
                 definedVirtualSystem = new ManagementObject(scope, new ManagementPath(outParams["DefinedSystem"].ToString()), null);
                 System.Windows.Forms.MessageBox.Show(definedVirtualSystem["ElementName"] + "was created successfully.");
@@ -199,7 +199,7 @@ namespace HyperVDataCollector
             
             // Invoke the method and obtain the return values
             ManagementBaseObject outParams = virtualSystemService.InvokeMethod("ModifyVirtualSystem", inParams, null);
-            if ((UInt32)outParams["ReturnValue"] == 4096)
+            if ((UInt32)outParams["ReturnValue"] == ReturnCode.Started)
             {
                 // make sure the job succeeded
                 if (Utility.JobCompleted(outParams, scope))
@@ -213,7 +213,7 @@ namespace HyperVDataCollector
                     Console.WriteLine("Failed to Modify VM");
                 }
             }
-            else if ((UInt32)outParams["ReturnValue"] == 0)
+            else if ((UInt32)outParams["ReturnValue"] == ReturnCode.Completed)
             {
                 Console.WriteLine("VM '{0}' was renamed successfully.", vmComputerSystem["ElementName"]);
             }
@@ -296,7 +296,7 @@ namespace HyperVDataCollector
 
             // Execute the method and obtain the return values.
             ManagementBaseObject outParams = virtualSystemService.InvokeMethod("ModifyVirtualSystemResources", inParams, null);
-            if ((UInt32)outParams["ReturnValue"] == 4096)
+            if ((UInt32)outParams["ReturnValue"] == ReturnCode.Started)
             {
                 // make sure the job succeeded
                 if (Utility.JobCompleted(outParams, scope))
@@ -308,7 +308,7 @@ namespace HyperVDataCollector
                     Console.WriteLine("Failed to modify SyntheticNic.");
                 }
             }
-            else if ((UInt32)outParams["ReturnValue"] == 0)
+            else if ((UInt32)outParams["ReturnValue"] == ReturnCode.Completed)
             {
                 Console.WriteLine("SyntheticNic was modified successfully.");
             }
