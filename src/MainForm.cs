@@ -33,11 +33,11 @@ namespace HyperVDataCollector
 
                 if (virtualMachineCollection != null)
                 {
-                    foreach (string[] str in virtualMachineCollection)
+                    foreach (string[] row in virtualMachineCollection)
                     {
                         // Only the first field of each row is shown, joined by single spaces, with
                         // a trailing space left at the end.
-                        collectedString += str[0] + " ";
+                        collectedString += row[0] + " ";
                     }
                 }
                 else
@@ -53,12 +53,12 @@ namespace HyperVDataCollector
 
                 if (operatingSystemInformationCollection != null)
                 {
-                    foreach (string[] str in operatingSystemInformationCollection)
+                    foreach (string[] row in operatingSystemInformationCollection)
                     {
                         // Each row must hold at least five fields or this throws. Fields two and
                         // three are joined with no space, so "A","B","C","D","E" shows as "A B CD
                         // E. ".
-                        collectedString += str[0] + " " + str[1] + " " + str[2] + str[3] + " " + str[4] + ". ";
+                        collectedString += row[0] + " " + row[1] + " " + row[2] + row[3] + " " + row[4] + ". ";
                     }
                 }
                 else

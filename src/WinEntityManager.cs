@@ -90,8 +90,8 @@ namespace HyperVDataCollector
         {
             // Produces a CIM DTD 2.0 text form of a new settings instance, because the define
             // method expects embedded settings as text rather than as an object.
-            ManagementPath ordinfo_path = new ManagementPath("Msvm_VirtualSystemGlobalsettingData");
-            ManagementClass oClass_VSGSD = new ManagementClass(scope, ordinfo_path, null);
+            ManagementPath settingDataPath = new ManagementPath("Msvm_VirtualSystemGlobalsettingData");
+            ManagementClass oClass_VSGSD = new ManagementClass(scope, settingDataPath, null);
 
             ManagementObject oObject_VSGSD_Inst = oClass_VSGSD.CreateInstance();
             oObject_VSGSD_Inst["ElementName"] = vmName;
@@ -182,12 +182,12 @@ namespace HyperVDataCollector
             ManagementObject virtualSystemSettingData = null;
 
             // We need to use Msvm_VirtualSystemSettingData with Msvm_SettingsDefineState to update informations
-            var vsa = vmComputerSystem.GetRelated("Msvm_VirtualSystemSettingData", "Msvm_SettingsDefineState", null, null, "SettingData", "ManagedElement", false, null);
+            var virtualSystemSettings = vmComputerSystem.GetRelated("Msvm_VirtualSystemSettingData", "Msvm_SettingsDefineState", null, null, "SettingData", "ManagedElement", false, null);
             // The collection is expected to hold a single setting; if it holds none, the indexer
             // below throws on null.
-            foreach (ManagementObject vs in vsa)
+            foreach (ManagementObject setting in virtualSystemSettings)
             {
-                virtualSystemSettingData = vs; //use last element (there is only one element in returned collection)
+                virtualSystemSettingData = setting; //use last element (there is only one element in returned collection)
             }
 
             //Change VM name
