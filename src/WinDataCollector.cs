@@ -40,10 +40,8 @@ namespace HyperVDataCollector
                 // Connecting before searching makes connection and authentication errors surface
                 // inside this try, where they are reported.
                 mgmtScope.Connect();
-                ManagementObjectSearcher mos = new ManagementObjectSearcher(mgmtScope, oq); ;
-                ManagementObjectCollection moc = mos.Get();
-
-                return moc;
+                ManagementObjectSearcher mos = new ManagementObjectSearcher(mgmtScope, oq);
+                return mos.Get();
             }
             catch (Exception err)
             {
