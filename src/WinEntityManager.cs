@@ -91,16 +91,16 @@ namespace HyperVDataCollector
             // Produces a CIM DTD 2.0 text form of a new settings instance, because the define
             // method expects embedded settings as text rather than as an object.
             ManagementPath settingDataPath = new ManagementPath("Msvm_VirtualSystemGlobalsettingData");
-            ManagementClass oClass_VSGSD = new ManagementClass(scope, settingDataPath, null);
+            ManagementClass settingDataClass = new ManagementClass(scope, settingDataPath, null);
 
-            ManagementObject oObject_VSGSD_Inst = oClass_VSGSD.CreateInstance();
-            oObject_VSGSD_Inst["ElementName"] = vmName;
-            string strVSGSD_Text = oObject_VSGSD_Inst.GetText(TextFormat.CimDtd20);
+            ManagementObject settingData = settingDataClass.CreateInstance();
+            settingData["ElementName"] = vmName;
+            string settingDataText = settingData.GetText(TextFormat.CimDtd20);
 
-            oObject_VSGSD_Inst.Dispose();
-            oClass_VSGSD.Dispose();
+            settingData.Dispose();
+            settingDataClass.Dispose();
 
-            return strVSGSD_Text;
+            return settingDataText;
 
         }
 
