@@ -5,10 +5,22 @@ using System.Threading;
 namespace HyperVDataCollector
 {
     /// <summary>
-    /// Lookups and job handling shared by the virtualization management calls of WinEntityManager.
+    /// Lookups and job handling shared by the virtualization management calls of WinEntityManager,
+    /// and the host name test that both WMI classes use to pick a scope.
     /// </summary>
     static class Utility
     {
+        /// <summary>
+        /// Tells whether a host name means this machine: empty, its name or full DNS name,
+        /// localhost or 127.0.0.1.
+        /// </summary>
+        public static bool IsThisMachine(string hostName)
+        {
+            System.Net.NetworkInformation.IPGlobalProperties thisHost = System.Net.NetworkInformation.IPGlobalProperties.GetIPGlobalProperties();
+            return hostName == "" || hostName.ToUpper() == System.Environment.MachineName.ToUpper() || hostName.ToUpper() == (thisHost.HostName + "." + thisHost.DomainName).ToUpper()
+                || hostName.ToLower() == "localhost" || hostName == "127.0.0.1";
+        }
+
         /// <summary>
         /// Returns the Msvm_ComputerSystem of the scope whose ElementName is vmName, or null if none is.
         /// </summary>

@@ -17,9 +17,7 @@ namespace HyperVDataCollector
                 connectionOptions.Authority = "ntlmdomain:" + domain;
 
             ManagementScope mgmtScope;
-            System.Net.NetworkInformation.IPGlobalProperties thisHost = System.Net.NetworkInformation.IPGlobalProperties.GetIPGlobalProperties();
-            if (hostName != "" && hostName.ToUpper() != System.Environment.MachineName.ToUpper() && hostName.ToUpper() != (thisHost.HostName + "." + thisHost.DomainName).ToUpper()
-                && hostName.ToLower() != "localhost" && hostName != "127.0.0.1")
+            if (!Utility.IsThisMachine(hostName))
             {
                 //only for remote WMI
                 mgmtScope = new ManagementScope(@"\\" + hostName + wmiNamespace, connectionOptions);

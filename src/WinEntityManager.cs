@@ -31,9 +31,7 @@ namespace HyperVDataCollector
             }
             ManagementScope connectScope;
 
-            System.Net.NetworkInformation.IPGlobalProperties thisHost = System.Net.NetworkInformation.IPGlobalProperties.GetIPGlobalProperties();
-            if (hostName != "" && hostName.ToUpper() != System.Environment.MachineName.ToUpper() && hostName.ToUpper() != (thisHost.HostName + "." + thisHost.DomainName).ToUpper()
-                && hostName.ToLower() != "localhost" && hostName != "127.0.0.1")
+            if (!Utility.IsThisMachine(hostName))
             {
                 connectScope = new ManagementScope(@"\\" + hostName + wmiNamespace, options);
             }
